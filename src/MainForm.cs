@@ -99,7 +99,7 @@ namespace WindowsFormsApplication7
             ShowZone();
         }
 
-        // fills the zone's controls; with no zone selected they are cleared and edits go nowhere
+        // fills the zone's controls; with no zone selected they show a new zone's defaults and edits go nowhere
         private void ShowZone()
         {
             Zone zone = zoneBox.SelectedItem as Zone ?? new Zone();
