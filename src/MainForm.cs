@@ -85,10 +85,13 @@ namespace WindowsFormsApplication7
 
         private void Ask(FileDialog dialog, String filter, Action<String> action)
         {
-            dialog.Filter = filter;
-            if (dialog.ShowDialog(this) == DialogResult.OK)
+            using (dialog)
             {
-                action(dialog.FileName);
+                dialog.Filter = filter;
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    action(dialog.FileName);
+                }
             }
         }
 
