@@ -21,7 +21,7 @@ namespace WindowsFormsApplication7
         /// </summary>
         public void SaveToXMLFile(String filename)
         {
-            using (FileStream writer = new FileStream(filename, System.IO.FileMode.Create))
+            using (FileStream writer = new FileStream(filename, FileMode.Create))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(MyDefragScriptConntiner));
                 serializer.Serialize(writer, this);
@@ -34,7 +34,7 @@ namespace WindowsFormsApplication7
         /// </summary>
         public static MyDefragScriptConntiner LoadFromXMLFile(String filename)
         {
-            using (FileStream reader = new FileStream(filename, System.IO.FileMode.Open))
+            using (FileStream reader = new FileStream(filename, FileMode.Open))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(MyDefragScriptConntiner));
                 return (MyDefragScriptConntiner)serializer.Deserialize(reader);
